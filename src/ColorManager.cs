@@ -70,18 +70,18 @@ namespace Common
         /// </summary>
         public void ResetToDefaults()
         {
-            colors[(int)ManagedColor.BLACK] = Color.Black;
-            colors[(int)ManagedColor.BLUE] = Color.DarkBlue;
-            colors[(int)ManagedColor.GREEN] = Color.DarkGreen;
-            colors[(int)ManagedColor.RED] = Color.DarkRed;
-            colors[(int)ManagedColor.DARKGRAY] = Color.FromArgb(50, 50, 50);
-            colors[(int)ManagedColor.GRAY] = Color.DarkGray;
-            colors[(int)ManagedColor.YELLOW] = Color.DarkKhaki;
-            colors[(int)ManagedColor.INDIGO] = Color.DarkSlateBlue;
-            colors[(int)ManagedColor.GOLD] = Color.DarkGoldenrod;
-            colors[(int)ManagedColor.LIGHTSALMON] = Color.LightSalmon;
-            colors[(int)ManagedColor.PURPLE] = Color.Purple;
-            colors[(int)ManagedColor.BROWN] = Color.SaddleBrown;
+            colors[(int)ManagedColor.Speech] = Color.Black;
+            colors[(int)ManagedColor.Continue] = Color.DarkBlue;
+            colors[(int)ManagedColor.Accept] = Color.DarkGreen;
+            colors[(int)ManagedColor.Decline] = Color.DarkRed;
+            colors[(int)ManagedColor.End] = Color.FromArgb(50, 50, 50);
+            colors[(int)ManagedColor.Link] = Color.DarkGray;
+            colors[(int)ManagedColor.Generic] = Color.DarkKhaki;
+            colors[(int)ManagedColor.Objective] = Color.DarkSlateBlue;
+            colors[(int)ManagedColor.Reward] = Color.DarkGoldenrod;
+            colors[(int)ManagedColor.Warning] = Color.LightSalmon;
+            colors[(int)ManagedColor.Condition] = Color.Purple;
+            colors[(int)ManagedColor.Action] = Color.SaddleBrown;
         }
 
         public void SetColor(ManagedColor color, Color value)
