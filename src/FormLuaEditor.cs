@@ -284,7 +284,7 @@ namespace Common {
         return;
       }
 
-      ScriptableCondition.Comparison comp = ((ScriptableCondition_LuaScript)data).GetComparator();
+      ScriptableCondition.Comparison comp = ((ScriptableCondition_LuaScript)data).ReturnComparison;
 
       switch (comboEvaluateType.SelectedIndex) {
       case 1: // Number

@@ -44,10 +44,9 @@ namespace Common
 
                         if (objectiveUid != 0)
                         {
-                            // Unlike the task number, the objective index is shown without adding
-                            // 1.
+                            // Counted from 1, like the task number and GetObjectiveNamesFromFile.
                             objectiveName = string.Format("[{0}] {1}",
-                                quest.GetObjectiveIndexFromUid(taskUid, objectiveUid),
+                                quest.GetObjectiveIndexFromUid(taskUid, objectiveUid) + 1,
                                 quest.GetObjectiveNameFromUid(language, taskUid, objectiveUid));
                         }
 

@@ -866,8 +866,7 @@ namespace Common
 
         public override Property[] GetEditableProperties(Language language, string workingDir, string modName)
         {
-            // The choice is passed as an int, but SetEditableProperties unboxes it as a uint, so
-            // the editor must return a boxed uint.
+            // The choice is passed as an int, and SetEditableProperties unboxes it as one.
             return new Property[]
             {
                 new Property("AnimationType", "Animation to play.", (int)animation, GetCustomChoices()),
@@ -876,7 +875,7 @@ namespace Common
 
         public override void SetEditableProperties(Language language, string workingDir, string modName, Property[] properties)
         {
-            animation = (uint)properties[0].Value;
+            animation = (uint)(int)properties[0].Value;
         }
 
         public override void Read(GameReader reader)

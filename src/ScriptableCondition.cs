@@ -270,8 +270,7 @@ namespace Common {
         }
 
         public override void SetEditableProperties (Language language, string workingDir, string modName, Property[] properties) {
-            // The choice strings are parsed back by enum name. "Alone" appears in GetCustomChoices
-            // but is not a member of Faction, so Enum.Parse throws for it.
+            // The choice strings are parsed back by enum name.
             faction1   = (Faction)System.Enum.Parse(typeof(Faction), (string)properties[0].Value);
             faction2   = (Faction)System.Enum.Parse(typeof(Faction), (string)properties[1].Value);
             count      = (uint)   properties[2].Value;
@@ -303,7 +302,7 @@ namespace Common {
         /// Faction name for SetEditableProperties to succeed.
         /// </summary>
         public override List<string> GetCustomChoices () {
-            return new List<string>() { "None", "Alone", "GenericMonster", "Player", "Survivors", "Aetherials", "Cthonians", "Outlaws",
+            return new List<string>() { "None", "GenericMonster", "Player", "Survivors", "Aetherials", "Cthonians", "Outlaws",
                                         "Beasts", "User0", "User1", "User2", "User3", "User4", "User5", "User6", "User7", "User8",
                                         "User9", "User10", "User11", "User12", "User13", "User14", "User15", "User16", "User17", "User18",
                                         "User19", "User20", "User21", "User22", "User23", "User24", "User25", "User26", "User27", "User28",
@@ -537,15 +536,14 @@ namespace Common {
 
         public override Property[] GetEditableProperties (Language language, string workingDir, string modName) {
             return new Property[] {
-                new Property("IsChallenge", "Challenge level required.", challenge.ToString(), GetCustomChoices()),
+                new Property("IsChallenge", "Challenge level required.", GetCustomChoices()[(int)challenge], GetCustomChoices()),
                 new Property("Comparator", "", ScriptableCondition.GetComparisonDescription(comparison), GetComparisonChoices()),
                 };
         }
 
         public override void SetEditableProperties (Language language, string workingDir, string modName, Property[] properties) {
-            // The value is parsed as an enum name. The displayed choices ("Normal Veteran" and the
-            // others) are not member names, so Enum.Parse throws when one of them is picked.
-            challenge  = (Challenge)System.Enum.Parse(typeof(Challenge), (string)properties[0].Value);
+            // The choices are listed in Challenge order, so the position of the pick is the level.
+            challenge  = (Challenge)GetCustomChoices().IndexOf((string)properties[0].Value);
             comparison = ScriptableCondition.GetComparisonFromString((string)properties[1].Value);
         }
 

@@ -67,16 +67,12 @@ namespace Common
 		}
 		
 		public override void SetEditableProperties(Language language, string workingDir, string modName, Property[] properties) {
-			// The path is taken before questFile changes, so uids are resolved against the file
-			// the names were listed from.
-			string oldQuestPath = QuestUtil.GetFilePath(workingDir, modName, questFile);
-
 			questFile = (string)properties[0].Value;
 			satisfied = (bool)properties[3].Value;
 
-			// Task and objective are edited by name and stored as uids looked up in the quest
-			// file.
-			QuestUtil.GetTaskObjectiveUidFromFile(oldQuestPath, (string)properties[1].Value, (string)properties[2].Value, out taskUid, out objectiveUid);
+			// Task and objective are edited by name and stored as uids looked up in the chosen
+			// quest file, the one GetChoices listed them from.
+			QuestUtil.GetTaskObjectiveUidFromFile(QuestUtil.GetFilePath(workingDir, modName, questFile), (string)properties[1].Value, (string)properties[2].Value, out taskUid, out objectiveUid);
 		}
 
 		public override void Read(GameReader reader) {
