@@ -11,6 +11,11 @@ namespace Common
         private string selectionTarget;
         private bool autoExpand;
         private bool viewerMode;
+        /// <summary>
+        /// The Tag of the last selected node: Mono clears the tree's selection when the dialog
+        /// closes, before the caller asks for the path.
+        /// </summary>
+        private string selectedPath = "";
 
         /// <summary>
         /// Adds the tree for one resource directory. With mod true, entries with the same name as
@@ -118,7 +123,7 @@ namespace Common
                 return (string)treeResources.SelectedNode.Tag;
             }
 
-            return "";
+            return selectedPath;
         }
 
         /// <summary>
@@ -359,6 +364,7 @@ namespace Common
         /// </summary>
         private void treeResources_AfterSelect(object sender, TreeViewEventArgs e)
         {
+            selectedPath = e.Node == null ? "" : (string)e.Node.Tag;
             if (!viewerMode)
             {
                 if (treeResources.SelectedNode != null && treeResources.SelectedNode.Tag != null)
