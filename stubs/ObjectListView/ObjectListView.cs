@@ -227,13 +227,19 @@ namespace BrightIdeasSoftware
         }
 
         /// <summary>
-        /// Leaving the editor, or the editor hiding itself, ends the edit once the event is over.
+        /// Leaving the editor for another control of this window, or the editor hiding itself,
+        /// ends the edit once the event is over; a dialog opened from the editor does not.
         /// </summary>
         private void EditorLeft(object sender, EventArgs e)
         {
-            if (cellEdit != null && cellEdit.Control == sender)
+            Control control = (Control)sender;
+            if (cellEdit != null && cellEdit.Control == control)
             {
-                BeginInvoke((MethodInvoker)delegate { if (!IsDisposed && cellEdit != null && cellEdit.Control == sender) FinishCellEdit(); });
+                BeginInvoke((MethodInvoker)delegate
+                {
+                    if (!IsDisposed && cellEdit != null && cellEdit.Control == control && !control.ContainsFocus
+                        && Form.ActiveForm == FindForm()) FinishCellEdit();
+                });
             }
         }
 
