@@ -1,0 +1,3 @@
+-- Rewards handed out by the sample quest.
+function GiveCampReward(player, amount, itemName)
+end
