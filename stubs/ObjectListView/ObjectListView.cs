@@ -238,7 +238,7 @@ namespace BrightIdeasSoftware
                 BeginInvoke((MethodInvoker)delegate
                 {
                     if (!IsDisposed && cellEdit != null && cellEdit.Control == control && !control.ContainsFocus
-                        && Form.ActiveForm == FindForm()) FinishCellEdit();
+                        && (Form.ActiveForm == null || Form.ActiveForm == FindForm())) FinishCellEdit();
                 });
             }
         }
