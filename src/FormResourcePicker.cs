@@ -281,9 +281,9 @@ namespace Common
                 }
             }
 
-            // Pruning starts from the top-level nodes, so each call rescans the whole tree, not
-            // only this directory.
-            if (smart)
+            // Pruning waits until the top-level call has built the whole tree: a folder pruned
+            // earlier, while its resources were still to come, would take them with it.
+            if (smart && parent == null)
             {
                 // Remove all empty nodes.
                 for (int i = treeResources.Nodes.Count - 1; i >= 0; i--)
