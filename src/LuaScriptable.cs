@@ -74,9 +74,11 @@ namespace Common
                 display = fn.Substring(0, bracketL);
                 string paramString = fn.Substring(bracketL + 1, bracketR - bracketL - 1);
                 paramString = paramString.Replace(" ", "");
-                // A split always yields at least one piece, so "Foo()" counts one argument, not
-                // zero.
-                numArgs += paramString.Split(new char[] { ',' }).Length;
+                // "Foo()" takes no argument, as the Lua editor's rows for it show.
+                if (paramString != "")
+                {
+                    numArgs += paramString.Split(new char[] { ',' }).Length;
+                }
             }
             else
             {
