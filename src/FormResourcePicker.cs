@@ -364,7 +364,7 @@ namespace Common
         /// </summary>
         private void treeResources_AfterSelect(object sender, TreeViewEventArgs e)
         {
-            selectedPath = e.Node == null ? "" : (string)e.Node.Tag;
+            selectedPath = (string)e.Node.Tag;
             if (!viewerMode)
             {
                 if (treeResources.SelectedNode != null && treeResources.SelectedNode.Tag != null)

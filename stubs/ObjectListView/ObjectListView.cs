@@ -258,7 +258,7 @@ namespace BrightIdeasSoftware
             ToolTipShowingEventArgs args = new ToolTipShowingEventArgs { Model = model };
             if (model != null && CellToolTipShowing != null) CellToolTipShowing(this, args);
             toolTip.ToolTipTitle = args.Title ?? "";
-            toolTip.ToolTipIcon = (ToolTipIcon)Math.Min((int)args.ToolTipControl.StandardIcon, 3);
+            toolTip.ToolTipIcon = (ToolTipIcon)args.ToolTipControl.StandardIcon;
             toolTip.SetToolTip(this, args.Text ?? "");
         }
     }
