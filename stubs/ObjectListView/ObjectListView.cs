@@ -111,6 +111,11 @@ namespace BrightIdeasSoftware
                 {
                     FormatCell(this, new FormatCellEventArgs { Model = item.RowObject, Item = item, ColumnIndex = c, SubItem = item.SubItems[c] });
                 }
+                // The first column's font is the item's own; setting it sets every cell's on Mono.
+                Font[] fonts = new Font[Columns.Count];
+                for (int c = 0; c < Columns.Count; c++) fonts[c] = item.SubItems[c].Font;
+                item.Font = fonts[0];
+                for (int c = 1; c < Columns.Count; c++) item.SubItems[c].Font = fonts[c];
             }
         }
 
