@@ -101,7 +101,6 @@ namespace BrightIdeasSoftware
                 item.SubItems[c].Text = (c == 0 ? new string(' ', depth * 4) : "") + text;
                 item.SubItems[c].BackColor = item.BackColor;
             }
-            item.IndentCount = depth;
 
             FormatRowEventArgs rowArgs = new FormatRowEventArgs { Model = item.RowObject, Item = item };
             if (FormatRow != null) FormatRow(this, rowArgs);
@@ -303,16 +302,20 @@ namespace BrightIdeasSoftware
 
         public void ExpandAll()
         {
-            List<KeyValuePair<object, int>> rows = new List<KeyValuePair<object, int>>();
-            int count;
-            do
-            {
-                count = expanded.Count;
-                rows.Clear();
-                AddRows(objects, 0, rows);
-                foreach (KeyValuePair<object, int> row in rows) if (CanExpand(row.Key)) expanded.Add(row.Key);
-            } while (expanded.Count != count);
+            ExpandAll(objects);
             BuildList();
+        }
+
+        private void ExpandAll(IEnumerable models)
+        {
+            foreach (object model in models)
+            {
+                if (CanExpand(model))
+                {
+                    expanded.Add(model);
+                    ExpandAll(ChildrenGetter(model));
+                }
+            }
         }
     }
 }
