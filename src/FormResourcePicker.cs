@@ -35,22 +35,9 @@ namespace Common
                 ProcessDirectory(path, root, null, mod);
             }
 
-            // Selection only takes effect on calls made after SetSelected. The constructor's own
-            // calls run while the target is still "". Matching ignores case, and parts[0] is the
-            // first folder under the root.
-            if (selectionTarget != "")
-            {
-                string[] parts = selectionTarget.ToLower().Split('/');
-
-                for (int i = 0; i < treeResources.Nodes.Count; i++)
-                {
-                    if (treeResources.Nodes[i].Text.ToLower() == parts[0])
-                    {
-                        SetSelected(treeResources.Nodes[i], parts, 1);
-                        break;
-                    }
-                }
-            }
+            // The target is applied again to the tree collected so far. The constructor's own
+            // calls run while the target is still "".
+            SetSelected(selectionTarget);
 
             // A lone top-level node is opened so the user does not start with one collapsed
             // folder.
@@ -348,9 +335,26 @@ namespace Common
             }
         }
 
+        /// <summary>
+        /// Selects the target in the tree collected so far, and in each later CollectResources
+        /// call. Matching ignores case, and parts[0] is the first folder under the root.
+        /// </summary>
         public void SetSelected(string selection)
         {
             selectionTarget = selection;
+            if (selectionTarget != "")
+            {
+                string[] parts = selectionTarget.ToLower().Split('/');
+
+                for (int i = 0; i < treeResources.Nodes.Count; i++)
+                {
+                    if (treeResources.Nodes[i].Text.ToLower() == parts[0])
+                    {
+                        SetSelected(treeResources.Nodes[i], parts, 1);
+                        break;
+                    }
+                }
+            }
         }
 
         public void SetAutoExpand()

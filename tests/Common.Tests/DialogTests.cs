@@ -90,6 +90,38 @@ namespace Common.Tests
         }
 
         [Fact]
+        public void PropertyEditor_FilePickerOpensOnTheCellsCurrentFile()
+        {
+            string game = GameWithRecords();
+            ScriptableCondition_HasItem condition = new ScriptableCondition_HasItem();
+            Property[] properties = condition.GetEditableProperties(Language.enUS, game, "");
+            properties[0].Value = "records/items/a.dbr";
+            condition.SetEditableProperties(Language.enUS, game, "", properties);
+            TextBoxPlus file = null;
+
+            TestUtil.Drive(() => Editor.SpawnConditionEditor(condition, game, "", Language.enUS, new string[0]),
+                form =>
+                {
+                    ObjectListView list = TestUtil.Find<ObjectListView>(form, "listProperties");
+                    TestUtil.ClickCell(list, 0, 1);
+                    file = (TextBoxPlus)TestUtil.Editing(list);
+                    form.BeginInvoke((MethodInvoker)file.Controls.OfType<Button>().Single().PerformClick);
+                },
+                picker =>
+                {
+                    TreeView tree = TestUtil.Find<TreeView>(picker, "treeResources");
+                    Assert.Equal("records/items/a.dbr", tree.SelectedNode.Tag);
+                    Assert.True(TestUtil.Find<Button>(picker, "buttonOkay").Enabled);
+                    TestUtil.Click(picker, "buttonOkay");
+                },
+                form =>
+                {
+                    Assert.Equal("records/items/a.dbr", file.Text);
+                    TestUtil.Click(form, "buttonOkay");
+                });
+        }
+
+        [Fact]
         public void PropertyEditor_ListValueEntriesAreAddedEditedAndRemoved()
         {
             string game = GameWithRecords();

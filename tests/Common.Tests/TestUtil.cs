@@ -70,7 +70,8 @@ namespace Common.Tests
 
         /// <summary>
         /// Runs open (which shows a modal dialog) while a timer runs one step per tick on the
-        /// topmost open form. A failing step closes the dialogs and is thrown from here.
+        /// topmost open form. A failing step closes the dialogs, topmost first, and is thrown
+        /// from here.
         /// </summary>
         public static void Drive(Action open, params Action<Form>[] steps)
         {
@@ -83,8 +84,7 @@ namespace Common.Tests
                 if (form == null) return;
                 if (step >= steps.Length || failure != null || ++ticks > 200)
                 {
-                    timer.Stop();
-                    foreach (Form open_ in Application.OpenForms.Cast<Form>().ToArray()) open_.Close();
+                    form.Close();
                     return;
                 }
                 try { steps[step++](form); }
