@@ -144,6 +144,19 @@ namespace Common
         }
 
         /// <summary>
+        /// Runs once the first list of an editor-mode collection combo has closed: the combo is
+        /// hidden whenever the type list closes, and the type list drops down.
+        /// </summary>
+        private static void SwapToTypeList(ComboBox combo)
+        {
+            combo.DropDownClosed -= CloseComboIfNoSelection;
+            combo.DropDownClosed += AutoUpdateCombo;
+
+            // Drop down combo box
+            combo.DroppedDown = true;
+        }
+
+        /// <summary>
         /// Updates the entries in the combobox.
         /// </summary>
         private static void AutoChangeConditionMode(object sender, EventArgs args)
@@ -158,9 +171,10 @@ namespace Common
             // handler calls
             combo.SelectedIndexChanged -= AutoChangeConditionMode;
             // From here on the combo acts like a single-condition picker, so it is hidden whenever
-            // it closes.
-            combo.DropDownClosed -= CloseComboIfNoSelection;
-            combo.DropDownClosed += AutoUpdateCombo;
+            // it closes. The swap and the type list's drop-down are posted, so that the first
+            // list's own DropDownClosed, which may come before or after this call, still finds
+            // the old handler.
+            combo.BeginInvoke(new Action<ComboBox>(SwapToTypeList), combo);
 
             // Retrieve scriptable
             ScriptableCondition condition = ((ScriptableConditionCollection)data.obj).GetCondition(combo.SelectedIndex);
@@ -242,9 +256,6 @@ namespace Common
             // The saved index is the combo row, including the offset for row 0. For example, list
             // item 2 is stored as 3.
             data.selectedIndex = index;
-
-            // Drop down combo box
-            combo.DroppedDown = true;
         }
 
         /// <summary>
@@ -386,8 +397,7 @@ namespace Common
             // Remove event handler for selected index so we don't get spurious
             // handler calls
             combo.SelectedIndexChanged -= AutoChangeActionMode;
-            combo.DropDownClosed -= CloseComboIfNoSelection;
-            combo.DropDownClosed += AutoUpdateCombo;
+            combo.BeginInvoke(new Action<ComboBox>(SwapToTypeList), combo);
 
             // Retrieve scriptable
             ScriptableAction action = ((ScriptableActionCollection)data.obj).GetAction(combo.SelectedIndex);
@@ -463,9 +473,6 @@ namespace Common
             data.obj = action;
             // The saved index counts "No Action" as row 0.
             data.selectedIndex = index;
-
-            // Drop down combo box
-            combo.DroppedDown = true;
         }
 
         /// <summary>

@@ -214,26 +214,54 @@ namespace Common.Tests
             Assert.True(Blocked(Editor.TextBoxAcceptFloat, "1.2", 3, Keys.OemPeriod));
         }
 
+        private static void CloseDropDown(ComboBox combo)
+        {
+            typeof(ComboBox).GetMethod("OnDropDownClosed", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(combo, new object[] { System.EventArgs.Empty });
+            Application.DoEvents();
+        }
+
         [Fact]
-        public void InlineEditors_ShowValuesAndSwapToTheTypeListInEditorMode()
+        public void EditorModeCollectionCombos_SwapToTheTypeListOnceTheFirstListHasClosed()
         {
             System.Drawing.Rectangle cell = new System.Drawing.Rectangle(0, 0, 200, 20);
             ScriptableConditionCollection conditions = new ScriptableConditionCollection();
             conditions.Add(new ScriptableCondition_HasMoney());
+            conditions.Add(new ScriptableCondition_IsHardcore());
             ComboBox combo = (ComboBox)Editor.GetInlineConditionCollectionEditor(Language.enUS, "", "", conditions, cell, System.Drawing.Color.White, true);
-            Assert.Equal(new object[] { "HasMoney >= '0'", "- Add Condition -" }, combo.Items.Cast<object>());
-            combo.SelectedIndex = 0;
-            Assert.Equal("- No Condition -", combo.Items[0]);
-            Assert.Equal("HasMoney >= '0'", combo.SelectedItem);
-            Assert.Contains("HasMoney", combo.Items.Cast<string>());
-            Assert.Contains("LuaScript", combo.Items.Cast<string>());
+            ComboBox actionCombo = (ComboBox)Editor.GetInlineActionCollectionEditor(Language.enUS, "", "", new ScriptableActionCollection(), cell, System.Drawing.Color.White, true);
+            Form form = new Form();
+            form.Controls.Add(combo);
+            form.Controls.Add(actionCombo);
+            form.Show();
+            try
+            {
+                Assert.Equal(new object[] { "HasMoney >= '0'", "IsHardcore 'True'", "- Add Condition -" }, combo.Items.Cast<object>());
+                combo.SelectedIndex = 1;
+                CloseDropDown(combo);
+                Assert.True(combo.Visible);
+                Assert.Equal("- No Condition -", combo.Items[0]);
+                Assert.Contains("LuaScript", combo.Items.Cast<string>());
+                Assert.Equal("IsHardcore 'True'", combo.SelectedItem);
+                combo.SelectedItem = "HasMoney";
+                CloseDropDown(combo);
+                Assert.False(combo.Visible);
 
-            ScriptableActionCollection actions = new ScriptableActionCollection();
-            ComboBox actionCombo = (ComboBox)Editor.GetInlineActionCollectionEditor(Language.enUS, "", "", actions, cell, System.Drawing.Color.White, true);
-            actionCombo.SelectedIndex = 0;
-            Assert.Equal("- No Action -", actionCombo.SelectedItem);
-            Assert.DoesNotContain("DEPRECATED_BeginQuest", actionCombo.Items.Cast<string>());
+                actionCombo.SelectedIndex = 0;
+                CloseDropDown(actionCombo);
+                Assert.True(actionCombo.Visible);
+                Assert.Equal("- No Action -", actionCombo.SelectedItem);
+                Assert.DoesNotContain("DEPRECATED_BeginQuest", actionCombo.Items.Cast<string>());
+            }
+            finally
+            {
+                form.Close();
+            }
+        }
 
+        [Fact]
+        public void InlineEditors_ShowValuesWithTheirPickersAndButton()
+        {
+            System.Drawing.Rectangle cell = new System.Drawing.Rectangle(0, 0, 200, 20);
             ComboBox picker = (ComboBox)Editor.GetInlineActionEditor(Language.enUS, "", "", new ScriptableAction_GiveMoney(), cell, System.Drawing.Color.White);
             Assert.Equal("GiveMoney '0'", picker.SelectedItem);
             Assert.Equal(1, ((ComboBox)Editor.GetInlineBoolEditor(cell, System.Drawing.Color.White, false)).SelectedIndex);
