@@ -66,19 +66,20 @@ namespace Common
         private void Parse(string resourcePath, string path, Source source)
         {
             string combinedPath = Path.Combine(resourcePath, path);
-            // Each path is parsed once per source, which also stops loops between scripts that
-            // load each other.
+
+            // last path known to exist is resourcePath, but if this first combined path doesn't exist then...
+            if (source.name != "" && !File.Exists(combinedPath))
+            {
+                // mods don't have to override the full scripts, just the functions that have been overridden for the mod.
+                // find the full path in the main source in case there's nothing to override
+                combinedPath = Path.Combine(mainResourcePath, path);
+            }
+
+            // Each path is parsed once per source, under the path it is read from, which also
+            // stops loops between scripts that load each other.
             if (!source.scripts.ContainsKey(combinedPath))
             {
                 List<string> scriptLoads = new List<string>();
-
-                // last path known to exist is resourcePath, but if this first combined path doesn't exist then...
-                if (source.name != "" && !File.Exists(combinedPath))
-                {
-                    // mods don't have to override the full scripts, just the functions that have been overridden for the mod.
-                    // find the full path in the main source in case there's nothing to override
-                    combinedPath = Path.Combine(mainResourcePath, path);
-                }
 
                 TextTokenizer tokenizer = new TextTokenizer(combinedPath);
                 source.scripts.Add(combinedPath, tokenizer.GetText());

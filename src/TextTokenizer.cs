@@ -1,14 +1,17 @@
 using System.IO;
+using System.Text.RegularExpressions;
 
 namespace Utility
 {
     /// <summary>
     /// Splits a Lua script into tokens: a name (dots and colons included, as in "script.load" or
-    /// "Quest.Obj:Give"), a quoted string with its quotes, or a single punctuation mark. Comments
-    /// from "--" to the end of the line give no tokens. A missing file gives empty text.
+    /// "Quest.Obj:Give"), a quoted string with its quotes, or a single punctuation mark. Comments,
+    /// from "--" to the end of the line or a block from "--[[" to "]]", give no tokens. A missing
+    /// file gives empty text.
     /// </summary>
     public class TextTokenizer
     {
+        private static readonly Regex BlockCommentStart = new Regex(@"\G--\[(=*)\[");
         private string text;
         private int position;
 
@@ -43,10 +46,12 @@ namespace Utility
                 }
                 else if (string.CompareOrdinal(text, position, "--", 0, 2) == 0)
                 {
-                    while (position < text.Length && text[position] != '\n')
-                    {
-                        position++;
-                    }
+                    // A block comment, "--[[" or "--[==[", runs to its "]]" or "]==]"; any other
+                    // comment to the end of the line.
+                    Match block = BlockCommentStart.Match(text, position);
+                    string end = block.Success ? "]" + block.Groups[1].Value + "]" : "\n";
+                    int endPosition = text.IndexOf(end, position + block.Length, System.StringComparison.Ordinal);
+                    position = endPosition < 0 ? text.Length : endPosition + (block.Success ? end.Length : 0);
                 }
                 else
                 {

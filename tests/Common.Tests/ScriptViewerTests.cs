@@ -12,15 +12,17 @@ namespace Common.Tests
         {
             string game = TestUtil.TempDir();
             string main = TestUtil.WriteFile(game, "resources/scripts/main.lua",
-                "-- function Commented(x)\nscript.load(\"scripts/quest.lua\")\nfunction Give(player, count) -- gives \"things\"\n  print('a -- b', \"c\")\nend\n");
+                "-- function Commented(x)\n--[==[\nfunction Old(x) ]] Don't\n]==]\nscript.load(\"scripts/quest.lua\")\nfunction Give(player, count) -- gives \"things\"\n  print('a -- b', \"c\")\nend\n");
             string quest = TestUtil.WriteFile(game, "resources/scripts/quest.lua", "function Quest.Obj:Done(self)\nend\nscript.load(\"scripts/main.lua\")\n");
             string modMain = TestUtil.WriteFile(game, "mods/m/resources/scripts/main.lua",
                 "script.load(\"scripts/quest.lua\")\nscript.load(\"scripts/missing.lua\")\nfunction Give(player, count, bonus)\nend\n");
 
+            Directory.CreateDirectory(Path.Combine(game, "mods/d/database"));
             ScriptViewer viewer = new ScriptViewer(game, "scripts/main.lua");
 
             Assert.Equal(new List<string> { "Give(player , count)", "Quest.Obj:Done(self)" }, viewer.GetFunctionNames(""));
             Assert.Equal(new List<string> { "Give(player , count , bonus)", "Quest.Obj:Done(self)" }, viewer.GetFunctionNames("m"));
+            Assert.Equal(viewer.GetFunctionNames(""), viewer.GetFunctionNames("d"));
             Assert.Empty(viewer.GetFunctionNames("other"));
             ScriptViewer.FunctionInfo give = viewer.GetFunctionInfo("", "Give(player , count)");
             Assert.Equal(main, give.file);
