@@ -368,6 +368,8 @@ namespace Common {
         }
         boxEvaluateValue.Visible = true;
         boxEvaluateValue.Enabled = true;
+        // Detached first, so the filter is attached once however often Number is chosen.
+        boxEvaluateValue.KeyDown -= Editor.TextBoxAcceptFloat;
         boxEvaluateValue.KeyDown += Editor.TextBoxAcceptFloat;
         break;
       case 2: // String

@@ -161,6 +161,16 @@ namespace Common.Tests
                 form =>
                 {
                     Assert.Equal(">", TestUtil.Find<ComboBox>(form, "comboEvaluateOperator").Text);
+                    ComboBox returnType = TestUtil.Find<ComboBox>(form, "comboEvaluateType");
+                    TextBox returnValue = TestUtil.Find<TextBox>(form, "boxEvaluateValue");
+                    returnType.SelectedItem = "Bool";
+                    returnType.SelectedItem = "Number";
+                    returnType.SelectedItem = "String";
+                    KeyEventArgs letter = new KeyEventArgs(Keys.A);
+                    typeof(Control).GetMethod("OnKeyDown", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(returnValue, new object[] { letter });
+                    Assert.False(letter.SuppressKeyPress);
+                    returnType.SelectedItem = "Number";
+                    TestUtil.Find<ComboBox>(form, "comboEvaluateOperator").SelectedItem = ">";
                     TestUtil.Find<ComboBox>(form, "comboFunctionName").SelectedIndex = 1;
                     ObjectListView list = TestUtil.Find<ObjectListView>(form, "listArgs");
                     Assert.Equal(new[] { "[player] =", "[count] =" }, list.Items.Cast<ListViewItem>().Select(i => i.SubItems[1].Text));
@@ -172,7 +182,7 @@ namespace Common.Tests
                     list.SelectedIndex = 1;
                     TestUtil.Click(form, "buttonMoveUp");
                     Assert.Equal(new[] { "3", "" }, list.Items.Cast<ListViewItem>().Select(i => i.SubItems[3].Text));
-                    TestUtil.Find<TextBox>(form, "boxEvaluateValue").Text = "4";
+                    returnValue.Text = "4";
                     TestUtil.Click(form, "buttonOkay");
                 });
 
