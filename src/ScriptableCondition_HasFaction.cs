@@ -59,6 +59,9 @@ namespace Common
 				value = reader.ReadInt32();
 			else
 				value = 0;
+
+			// Marks the instance as version 1, since Write always writes the level.
+			version = 1;
 		}
 
 		public override void Write(GameWriter writer) {

@@ -87,6 +87,29 @@ namespace Common.Tests
         }
 
         [Fact]
+        public void OldFactionRecord_EditedAndSaved_ReadsBackInStep()
+        {
+            Func<GameReader, ScriptableCondition[]> readTwo = r => new[] { ScriptableCondition.Create(r), ScriptableCondition.Create(r) };
+            ScriptableCondition[] old = RoundTrip(w =>
+            {
+                w.WriteInt32((int)ScriptableCondition.Type.HasFaction);
+                w.WriteUInt8(0);
+                w.WriteInt32((int)ScriptableCondition.Comparison.GreaterEqual);
+                w.WriteString("Outlaws");
+                new ScriptableCondition_HasToken().Write(w);
+            }, readTwo);
+            Assert.Equal("HasFaction 'Outlaws', >= '0'", old[0].GetDescription(Language.enUS, dir, ""));
+            Property[] properties = old[0].GetEditableProperties(Language.enUS, dir, "");
+            properties[1].Value = 3;
+            old[0].SetEditableProperties(Language.enUS, dir, "", properties);
+
+            ScriptableCondition[] back = RoundTrip(w => { old[0].Write(w); old[1].Write(w); }, readTwo);
+
+            Assert.Equal("HasFaction 'Outlaws', >= '3'", back[0].GetDescription(Language.enUS, dir, ""));
+            Assert.Equal("HasToken '?', 'True'", back[1].GetDescription(Language.enUS, dir, ""));
+        }
+
+        [Fact]
         public void ChallengeLevel_IsPickedFromItsLabels()
         {
             ScriptableCondition_IsChallenge condition = new ScriptableCondition_IsChallenge();
