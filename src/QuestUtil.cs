@@ -21,7 +21,8 @@ namespace Common
 
         /// <summary>
         /// Returns false and leaves both names as "" when taskUid is 0, the file cannot be opened,
-        /// or it fails to parse. The task name uses the form "[n] name", with n counted from 1.
+        /// or it fails to parse; a name whose uid the file does not hold is "" too. The task name
+        /// uses the form "[n] name", with n counted from 1.
         /// </summary>
         public static bool GetTaskObjectiveNameFromFile(string questFilePath, Language language, uint taskUid, uint objectiveUid, out string taskName, out string objectiveName)
         {
@@ -38,15 +39,19 @@ namespace Common
                     Quest quest = new Quest(0);
                     if (quest.Read(reader))
                     {
-                        taskName = string.Format("[{0}] {1}",
-                            quest.GetTaskIndexFromUid(taskUid) + 1,
-                            quest.GetTaskNameFromUid(language, taskUid));
+                        // A uid that the file does not hold (any longer) gives "".
+                        int taskIndex = quest.GetTaskIndexFromUid(taskUid);
+                        if (taskIndex >= 0)
+                            taskName = string.Format("[{0}] {1}",
+                                taskIndex + 1,
+                                quest.GetTaskNameFromUid(language, taskUid));
 
-                        if (objectiveUid != 0)
+                        int objectiveIndex = quest.GetObjectiveIndexFromUid(taskUid, objectiveUid);
+                        if (objectiveUid != 0 && objectiveIndex >= 0)
                         {
                             // Counted from 1, like the task number and GetObjectiveNamesFromFile.
                             objectiveName = string.Format("[{0}] {1}",
-                                quest.GetObjectiveIndexFromUid(taskUid, objectiveUid) + 1,
+                                objectiveIndex + 1,
                                 quest.GetObjectiveNameFromUid(language, taskUid, objectiveUid));
                         }
 

@@ -182,6 +182,22 @@ namespace Common.Tests
         }
 
         [Fact]
+        public void TaskOrObjectiveNoLongerInTheFile_HasNoName_AndOkayWithoutChangeClearsIt()
+        {
+            string game = TestUtil.TempDir();
+            TestUtil.WriteQuest(TestUtil.TwoTaskQuest(), Path.Combine(game, "resources/quests/q.qst"));
+            ScriptableCondition_HasQuestObjective objective = new ScriptableCondition_HasQuestObjective("quests/q.qst", 100, 13, true);
+            ScriptableCondition_OnQuestTask task = new ScriptableCondition_OnQuestTask("quests/q.qst", 300, true);
+
+            Assert.Equal("HasQuestObjective 'q.qst', '[1] Find the way', '[All]', 'True'", objective.GetDescription(Language.enUS, game, ""));
+            Assert.Equal("OnQuestTask 'q.qst', '?', 'True'", task.GetDescription(Language.enUS, game, ""));
+            objective.SetEditableProperties(Language.enUS, game, "", objective.GetEditableProperties(Language.enUS, game, ""));
+            task.SetEditableProperties(Language.enUS, game, "", task.GetEditableProperties(Language.enUS, game, ""));
+            Assert.Equal("HasQuestObjective 'q.qst', '[1] Find the way', '[All]', 'True'", objective.GetDescription(Language.enUS, game, ""));
+            Assert.Equal("OnQuestTask 'q.qst', '?', 'True'", task.GetDescription(Language.enUS, game, ""));
+        }
+
+        [Fact]
         public void NewQuestObjectiveCondition_TakesTaskAndObjectiveFromTheChosenFile()
         {
             string game = TestUtil.TempDir();
