@@ -179,8 +179,8 @@ namespace Common {
         SetShowReturnValue(false);
       }
 
-      // Load Args
-      string[] fnStdArgs = GetArgs(fnName);
+      // Load Args; a null name has no arguments.
+      string[] fnStdArgs = GetArgs(fnName ?? "");
 
       // Names always follow the current signature, and stored values are matched to them by
       // position. With "f(a,b,c)" and two stored args, c keeps a fresh LuaArg; stored args beyond

@@ -173,7 +173,7 @@ namespace Common
                     {
                         List<string> items = this.propertyInterface.GetChoices(this.language, this.resourcePath, this.modName, prop, this.properties);
                         if (items != null)
-                            e.Control = Editor.GetInlineChoiceEditor(e.CellBounds, e.ListViewItem.BackColor, items, "");
+                            e.Control = Editor.GetInlineChoiceEditor(e.CellBounds, e.ListViewItem.BackColor, items, prop.Value as string);
                         else e.Cancel = true;
                     }
                     else if (prop.Value is List<string>)
@@ -294,9 +294,10 @@ namespace Common
                 {
                     Property prop = (Property)e.RowObject;
 
-                    // A Choice property is always read from a combo box, whether or not the
-                    // choices came from the interface. No selection stores "".
-                    if (prop.Type == Property.PropertyType.Choice)
+                    // A Choice property whose choices came from the interface is read from its combo
+                    // box, and no selection stores "". Without the interface it is read like any
+                    // other value, from the editor that was started for it.
+                    if (prop.Type == Property.PropertyType.Choice && this.propertyInterface != null)
                     {
                         string value = (string)((ComboBox)e.Control).SelectedItem;
                         if (value != null)
@@ -321,12 +322,23 @@ namespace Common
                             prop.Value = (String)((ComboBox)e.Control).SelectedItem;
                         else prop.Value = ((TextBox)e.Control).Text;
                     }
+                    // Text that does not parse as the value's type, such as "" or "-", keeps the old
+                    // value.
                     else if (prop.Value is Int32)
-                        prop.Value = Int32.Parse(((TextBox)e.Control).Text);
+                    {
+                        Int32 number;
+                        if (Int32.TryParse(((TextBox)e.Control).Text, out number)) prop.Value = number;
+                    }
                     else if (prop.Value is UInt32)
-                        prop.Value = UInt32.Parse(((TextBox)e.Control).Text);
+                    {
+                        UInt32 number;
+                        if (UInt32.TryParse(((TextBox)e.Control).Text, out number)) prop.Value = number;
+                    }
                     else if (prop.Value is float)
-                        prop.Value = float.Parse(((TextBox)e.Control).Text);
+                    {
+                        float number;
+                        if (float.TryParse(((TextBox)e.Control).Text, out number)) prop.Value = number;
+                    }
 
                     this.listProperties.RefreshItem(e.ListViewItem);
                     // The value is already stored and the row refreshed, so the list view's own

@@ -190,6 +190,7 @@ namespace Common.Tests
             Assert.Equal("LuaScript 'Give(3, Nil)' > '4'", condition.GetDescription(Language.enUS, "", ""));
 
             ScriptableAction_LuaScript action = new ScriptableAction_LuaScript();
+            action.FunctionName = null;
             TestUtil.Drive(() => Editor.SpawnActionEditor(action, "", "", Language.enUS, functions),
                 form =>
                 {
@@ -198,6 +199,33 @@ namespace Common.Tests
                     TestUtil.Click(form, "buttonOkay");
                 });
             Assert.Equal("LuaScript 'Quest.Obj:Give({PlayerId}, {QuestGiverId})'", action.GetDescription(Language.enUS, "", ""));
+        }
+
+        [Fact]
+        public void PropertyEditor_ChoiceWithoutInterfaceIsEditedAsText_AndUnreadableNumbersKeepTheirValue()
+        {
+            Property[] properties =
+            {
+                new Property("Task", "", "old", Property.PropertyType.Choice),
+                new Property("Int", "", 5),
+                new Property("UInt", "", 6u),
+                new Property("Float", "", 1.5f),
+            };
+            FormPropertyEditor editor = new FormPropertyEditor("Edit", properties, "", "", Language.enUS, null);
+            TestUtil.Drive(() => editor.ShowDialog(), form =>
+            {
+                ObjectListView list = TestUtil.Find<ObjectListView>(form, "listProperties");
+                TestUtil.ClickCell(list, 0, 1);
+                TestUtil.Editing(list).Text = "new";
+                TestUtil.ClickCell(list, 1, 1);
+                TestUtil.Editing(list).Text = "";
+                TestUtil.ClickCell(list, 2, 1);
+                TestUtil.Editing(list).Text = "";
+                TestUtil.ClickCell(list, 3, 1);
+                TestUtil.Editing(list).Text = "-";
+                TestUtil.Click(form, "buttonOkay");
+            });
+            Assert.Equal(new object[] { "new", 5, 6u, 1.5f }, editor.GetProperties().Select(p => p.Value));
         }
 
         private static bool Blocked(KeyEventHandler filter, string text, int caret, Keys key)

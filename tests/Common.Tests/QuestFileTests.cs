@@ -179,6 +179,15 @@ namespace Common.Tests
             Assert.Equal("HasQuestObjective 'q.qst', '[1] Find the way', '[1] Find the key', 'True'", condition.GetDescription(Language.enUS, game, ""));
             condition.SetEditableProperties(Language.enUS, game, "", condition.GetEditableProperties(Language.enUS, game, ""));
             Assert.Equal("HasQuestObjective 'q.qst', '[1] Find the way', '[1] Find the key', 'True'", condition.GetDescription(Language.enUS, game, ""));
+
+            TestUtil.Drive(() => Editor.SpawnConditionEditor(condition, game, "", Language.enUS, new string[0]), form =>
+            {
+                BrightIdeasSoftware.ObjectListView list = TestUtil.Find<BrightIdeasSoftware.ObjectListView>(form, "listProperties");
+                TestUtil.ClickCell(list, 1, 1);
+                TestUtil.ClickCell(list, 2, 1);
+                TestUtil.Click(form, "buttonOkay");
+            });
+            Assert.Equal("HasQuestObjective 'q.qst', '[1] Find the way', '[1] Find the key', 'True'", condition.GetDescription(Language.enUS, game, ""));
         }
 
         [Fact]
