@@ -161,11 +161,12 @@ namespace Common
             actions.Clear();
 
             uint numActions = reader.ReadUInt32();
-            // A null from Create is added to the list as well, and Write does not skip it.
+            // A type with no class here gives null from Create, and is left out of the list.
             for (uint a = 0; a < numActions; ++a)
             {
                 ScriptableAction action = ScriptableAction.Create(reader);
-                actions.Add(action);
+                if (action != null)
+                    actions.Add(action);
             }
         }
 

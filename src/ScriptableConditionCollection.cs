@@ -34,7 +34,9 @@ namespace Common
                 for (uint i = 0; i < count; i++)
                 {
                     ScriptableCondition condition = ScriptableCondition.Create(reader);
-                    conditions.Add(condition);
+                    // A type with no class here gives null, and is left out of the list.
+                    if (condition != null)
+                        conditions.Add(condition);
                 }
             }
 

@@ -61,6 +61,10 @@ namespace Common.Tests
             string description = back.GetDescription(Language.enUS, dir, "");
             Assert.StartsWith("(OnQuest '?', 'True') AND (QuestTaskComplete ", description);
             Assert.Equal(collection.GetDescription(Language.enUS, dir, "", true), back.GetDescription(Language.enUS, dir, "", true));
+
+            ScriptableConditionCollection unknown = RoundTrip(w => { w.WriteUInt32(1); w.WriteInt32(0); w.WriteInt32(999); }, r => { ScriptableConditionCollection c = new ScriptableConditionCollection(); c.Read(r); return c; });
+            Assert.Equal("", unknown.GetDescription(Language.enUS, dir, ""));
+            Assert.Equal(0u, RoundTrip(unknown.Write, r => r.ReadUInt32()));
         }
 
         [Fact]
@@ -84,6 +88,10 @@ namespace Common.Tests
             ScriptableActionCollection back = RoundTrip(collection.Write, r => { ScriptableActionCollection c = new ScriptableActionCollection(); c.Read(r); return c; });
             Assert.Equal(collection.GetCount(), back.GetCount());
             Assert.StartsWith("(BeginQuestTask '?', '?'), (CompleteQuest ", back.GetDescription(Language.enUS, dir, ""));
+
+            ScriptableActionCollection deprecated = RoundTrip(w => { w.WriteUInt32(1); w.WriteInt32((int)ScriptableAction.Type.DEPRECATED_BeginQuest); }, r => { ScriptableActionCollection c = new ScriptableActionCollection(); c.Read(r); return c; });
+            Assert.Equal("", deprecated.GetDescription(Language.enUS, dir, ""));
+            Assert.Equal(0u, RoundTrip(deprecated.Write, r => r.ReadUInt32()));
         }
 
         [Fact]
