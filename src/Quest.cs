@@ -416,7 +416,8 @@ namespace Common
         }
 
         /// <summary>
-        /// Returns 0 when either index is at or past the end of its list.
+        /// Returns 0 when either index is at or past the end of its list, or the node there is not
+        /// an objective.
         /// </summary>
         public uint GetObjectiveUid(int taskIndex, int objectiveIndex)
         {
@@ -429,7 +430,9 @@ namespace Common
                     List<QuestNode> objectiveList = task.GetObjectives().GetNodes();
                     if (objectiveIndex < objectiveList.Count)
                     {
-                        return (objectiveList[objectiveIndex] as QuestNode_Objective).GetUid();
+                        QuestNode_Objective objective = objectiveList[objectiveIndex] as QuestNode_Objective;
+                        if (objective != null)
+                            return objective.GetUid();
                     }
                 }
             }

@@ -313,7 +313,7 @@ namespace Common
         protected ScriptableActionCollection actions;
 
         public QuestNode_Objective(uint id)
-            : base(QuestNode.Type.Event)
+            : base(QuestNode.Type.Objective)
         {
             uid = id;
             conditions = new ScriptableConditionCollection();
