@@ -55,14 +55,15 @@ namespace Common.Tests
             }
             Assert.Equal(30, made);
 
-            ScriptableConditionCollection back = RoundTrip(collection.Write, r => { ScriptableConditionCollection c = new ScriptableConditionCollection(); c.Read(r); return c; });
+            Func<GameReader, ScriptableConditionCollection> readCollection = r => { ScriptableConditionCollection c = new ScriptableConditionCollection(); c.Read(r); return c; };
+            ScriptableConditionCollection back = RoundTrip(collection.Write, readCollection);
             Assert.Equal(30, back.GetCount());
             Assert.Equal(ScriptableConditionOperator.And, back.GetOperator());
             string description = back.GetDescription(Language.enUS, dir, "");
             Assert.StartsWith("(OnQuest '?', 'True') AND (QuestTaskComplete ", description);
             Assert.Equal(collection.GetDescription(Language.enUS, dir, "", true), back.GetDescription(Language.enUS, dir, "", true));
 
-            ScriptableConditionCollection unknown = RoundTrip(w => { w.WriteUInt32(1); w.WriteInt32(0); w.WriteInt32(999); }, r => { ScriptableConditionCollection c = new ScriptableConditionCollection(); c.Read(r); return c; });
+            ScriptableConditionCollection unknown = RoundTrip(w => { w.WriteUInt32(1); w.WriteInt32(0); w.WriteInt32(999); }, readCollection);
             Assert.Equal("", unknown.GetDescription(Language.enUS, dir, ""));
             Assert.Equal(0u, RoundTrip(unknown.Write, r => r.ReadUInt32()));
         }
@@ -85,11 +86,12 @@ namespace Common.Tests
                 collection.Add(action);
             }
 
-            ScriptableActionCollection back = RoundTrip(collection.Write, r => { ScriptableActionCollection c = new ScriptableActionCollection(); c.Read(r); return c; });
+            Func<GameReader, ScriptableActionCollection> readCollection = r => { ScriptableActionCollection c = new ScriptableActionCollection(); c.Read(r); return c; };
+            ScriptableActionCollection back = RoundTrip(collection.Write, readCollection);
             Assert.Equal(collection.GetCount(), back.GetCount());
             Assert.StartsWith("(BeginQuestTask '?', '?'), (CompleteQuest ", back.GetDescription(Language.enUS, dir, ""));
 
-            ScriptableActionCollection deprecated = RoundTrip(w => { w.WriteUInt32(1); w.WriteInt32((int)ScriptableAction.Type.DEPRECATED_BeginQuest); }, r => { ScriptableActionCollection c = new ScriptableActionCollection(); c.Read(r); return c; });
+            ScriptableActionCollection deprecated = RoundTrip(w => { w.WriteUInt32(1); w.WriteInt32((int)ScriptableAction.Type.DEPRECATED_BeginQuest); }, readCollection);
             Assert.Equal("", deprecated.GetDescription(Language.enUS, dir, ""));
             Assert.Equal(0u, RoundTrip(deprecated.Write, r => r.ReadUInt32()));
         }
