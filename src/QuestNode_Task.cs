@@ -74,7 +74,7 @@ namespace Common
         {
             // The cast succeeds only for the three scriptable containers. Asking for
             // Node.Description relies on the description node being a container as well.
-            return (QuestNodeContainer)(object)nodes[(int)container];
+            return (QuestNodeContainer)nodes[(int)container];
         }
 
         public QuestNode_ScriptableContainer GetObjectives() { return GetContainer(Node.Objectives) as QuestNode_ScriptableContainer; }
@@ -98,7 +98,7 @@ namespace Common
         /// </summary>
         protected void SpawnScriptable(GameReader reader, int version, Node location)
         {
-            QuestNode_ScriptableContainer container = (QuestNode_ScriptableContainer)(object)GetContainer(location);
+            QuestNode_ScriptableContainer container = (QuestNode_ScriptableContainer)GetContainer(location);
 
             // Create and insert scriptable as a child.
             QuestNode node = container.Add(0);

@@ -119,7 +119,7 @@ namespace Common
                     {
                         // Every child of the root is assumed to be a task. Any other node type
                         // here would make the cast throw.
-                        QuestNode_Task task = (QuestNode_Task)(object)nodes[i];
+                        QuestNode_Task task = (QuestNode_Task)nodes[i];
                         if (task.GetUid() == taskUid)
                         {
                             List<QuestNode> objectives = task.GetObjectives().GetNodes();
@@ -128,7 +128,7 @@ namespace Common
                             {
                                 objectiveNames.Add(string.Format("[{0}] {1}",
                                     j + 1,
-                                    ((QuestNode_Objective)(object)objectives[j]).GetText(language)));
+                                    ((QuestNode_Objective)objectives[j]).GetText(language)));
                             }
 
                             // Uids are expected to be unique, so the first match ends the search.

@@ -68,7 +68,7 @@ namespace Common
         protected ScriptableAction(Type actionType)
         {
             type = actionType;
-            version = (byte)0;
+            version = 0;
         }
 
         public Type GetActionType() { return type; }

@@ -326,7 +326,7 @@ namespace Common {
         }
 
         /// <summary>
-        /// Stored as UInt32 on disk. All values are non-negative, so the int/uint casts round-trip
+        /// Stored as UInt32 on disk. All values are non-negative, so the uint casts round-trip
         /// unchanged.
         /// </summary>
         public enum MonsterClass : int {
@@ -364,8 +364,8 @@ namespace Common {
         public override void Read (GameReader reader) {
             base.Read(reader);
 
-            monsterClass1  = (MonsterClass)(int)reader.ReadUInt32();
-            monsterClass2  = (MonsterClass)(int)reader.ReadUInt32();
+            monsterClass1  = (MonsterClass)reader.ReadUInt32();
+            monsterClass2  = (MonsterClass)reader.ReadUInt32();
             count          = reader.ReadUInt32();
         }
 
@@ -453,7 +453,7 @@ namespace Common {
         public override void Read (GameReader reader) {
             base.Read(reader);
 
-            mastery    = (Mastery)(int)reader.ReadUInt32();
+            mastery    = (Mastery)reader.ReadUInt32();
             has        = reader.ReadBool();
         }
 
@@ -550,9 +550,8 @@ namespace Common {
         public override void Read (GameReader reader) {
             base.Read(reader);
 
-            // Stored as UInt32. The cast to int and then to Challenge maps 0 to 2 back to the
-            // enum.
-            challenge  = (Challenge)(int)reader.ReadUInt32();
+            // Stored as UInt32. The cast to Challenge maps 0 to 2 back to the enum.
+            challenge  = (Challenge)reader.ReadUInt32();
         }
 
         public override void Write (GameWriter writer) {
