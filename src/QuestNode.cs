@@ -187,7 +187,7 @@ namespace Common
         public QuestNodeContainer_Text(QuestNode.Type t)
             : base(t, "")
         {
-            text = new string[6];
+            text = new string[Languages.numLanguages];
             for (int i = 0; i < Common.Languages.numLanguages; i ++ )
             {
                 text[i] = "";

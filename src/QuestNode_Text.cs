@@ -15,8 +15,8 @@ namespace Common
         {
             // Six slots, so a Language value must cast to an index from 0 to 5. Every slot starts
             // as "" rather than null.
-            text = new string[6];
-            for (int i = 0; i < 6; ++i)
+            text = new string[Languages.numLanguages];
+            for (int i = 0; i < Languages.numLanguages; ++i)
             {
                 text[i] = "";
             }
