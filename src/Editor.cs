@@ -743,7 +743,6 @@ namespace Common
         {
             // Same filtering as TextBoxAcceptInt, but without the minus sign. Only digits and
             // editing keys get through.
-            TextBox text = (TextBox)sender;
 
             // CTRL/ALT is forbidden
             if (e.Control || e.Alt)

@@ -123,7 +123,6 @@ namespace Common
         private void AddToStringListProperty(object sender, EventArgs e)
         {
             Property property = (Property)((Button)sender).Tag;
-            List<string> list = (List<string>)property.Value;
             // A new entry starts empty, with its index equal to the old count, e.g. 3 entries give
             // index 3.
             property.Subproperties.Add(new SubProperty(property, property.Subproperties.Count, ""));
