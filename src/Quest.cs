@@ -180,9 +180,9 @@ namespace Common
                     this.uid = reader.ReadUInt32();
                     this.flags = (Flag)reader.ReadUInt32();
 
-                    // Read quests.
-                    int questCount = reader.ReadInt32();
-                    for (int i = 0; i < questCount; i++)
+                    // Read tasks.
+                    int taskCount = reader.ReadInt32();
+                    for (int i = 0; i < taskCount; i++)
                     {
                         // Each task is created with uid 0 and then filled from the stream.
                         AddTask(0).Read(reader, version);
@@ -223,12 +223,12 @@ namespace Common
             // Write tasks.
             int taskCount = group.GetRoot().GetNumNodes();
             writer.WriteInt32(taskCount);
-            List<QuestNode> questList = group.GetRoot().GetNodes();
+            List<QuestNode> taskList = group.GetRoot().GetNodes();
             // Every root node is cast to QuestNode_Task; the root only gains nodes through
             // AddTask.
             for (int i = 0; i < taskCount; i++)
             {
-               ((QuestNode_Task)questList[i]).Write(writer);
+               ((QuestNode_Task)taskList[i]).Write(writer);
             }
 
             // Add the string block after.

@@ -175,10 +175,10 @@ namespace Common
                 int childCount = container.GetNumNodes();
                 writer.WriteInt32(childCount);
 
-                List<QuestNode> settings = container.GetNodes();
+                List<QuestNode> children = container.GetNodes();
                 for (int i = 0; i < childCount; i++)
                 {
-                    settings[i].Write(writer);
+                    children[i].Write(writer);
                 }
             }
 
@@ -188,10 +188,10 @@ namespace Common
                 int childCount = container.GetNumNodes();
                 writer.WriteInt32(childCount);
 
-                List<QuestNode> settings = container.GetNodes();
+                List<QuestNode> children = container.GetNodes();
                 for (int i = 0; i < childCount; i++)
                 {
-                    settings[i].Write(writer);
+                    children[i].Write(writer);
                 }
             }
 
@@ -201,10 +201,10 @@ namespace Common
                 int childCount = container.GetNumNodes();
                 writer.WriteInt32(childCount);
 
-                List<QuestNode> settings = container.GetNodes();
+                List<QuestNode> children = container.GetNodes();
                 for (int i = 0; i < childCount; i++)
                 {
-                    settings[i].Write(writer);
+                    children[i].Write(writer);
                 }
             }
 
