@@ -144,13 +144,13 @@ namespace Common
 									sb.Append(parameters[i]);
 								}
 								sb.Append(")");
-								string fowardDisplay = sb.ToString();
+								string forwardDisplay = sb.ToString();
 
 								// The first definition found wins; a later one with the same name
 								// and parameters is ignored.
-								if (!source.functions.ContainsKey(fowardDisplay))
+								if (!source.functions.ContainsKey(forwardDisplay))
 								{
-									source.functions.Add(fowardDisplay, f);
+									source.functions.Add(forwardDisplay, f);
 								}
 							}
                         }
