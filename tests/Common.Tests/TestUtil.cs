@@ -63,11 +63,6 @@ namespace Common.Tests
             return quest;
         }
 
-        public static T Get<T>(object owner, string field)
-        {
-            return (T)owner.GetType().GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(owner);
-        }
-
         /// <summary>
         /// Runs open (which shows a modal dialog) while a timer runs one step per tick on the
         /// topmost open form. A failing step closes the dialogs, topmost first, and is thrown
